@@ -36,7 +36,7 @@ namespace OBMEVAN.Data.DBUtility
                     case OBMEVAN.ConfigManager.DataType.SqlServer:
                         if (String.IsNullOrEmpty(Server))
                         {
-                            DbHelperSQL.GetDatabaseAddress(DbHelperSQL.connectionString, out IsTrustedConnection, out Server, out DataBase, out UserId, out Password);
+                            DbHelperSQL.GetDatabaseAddress(DbHelperSQL.connectionString, out IsTrustedConnection, out Password, out DataBase, out UserId, out Server);
                         }
                         if (!IsTrustedConnection)
                         {
@@ -312,13 +312,13 @@ namespace OBMEVAN.Data.DBUtility
                         DataRow row = dt.NewRow();
                         for (int i = 0; i < rs.Fields.Count; i++)
                         {
-                            if (rs.Fields[i] == null)
+                            if (rs.Fields[i].Value == null)
                             {
                                 row[i] = DBNull.Value;
                             }
                             else
                             {
-                                row[i] = rs.Fields[i];
+                                row[i] = rs.Fields[i].Value;
                             }
                         }
                         dt.Rows.Add(row);
