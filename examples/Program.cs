@@ -23,8 +23,11 @@ namespace Examples
                 case "plugin":
                     Plugin();
                     return 0;
+                case "form":
+                    System.Windows.Forms.Application.Run(new ThemedForm());
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Examples.exe plugin");
+                    Console.WriteLine("usage: Examples.exe plugin | form");
                     return 1;
             }
         }
