@@ -26,8 +26,11 @@ namespace Examples
                 case "form":
                     System.Windows.Forms.Application.Run(new ThemedForm());
                     return 0;
+                case "device":
+                    DeviceExample.Run();
+                    return 0;
                 default:
-                    Console.WriteLine("usage: Examples.exe plugin | form");
+                    Console.WriteLine("usage: Examples.exe plugin | form | device");
                     return 1;
             }
         }

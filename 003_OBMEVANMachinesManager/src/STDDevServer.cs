@@ -10,7 +10,7 @@ using OBMEVAN.Data.Model.StdSDK;
 using System.Net.NetworkInformation;
 using System.Net;
 using OBMEVAN.MachinesManager.UDisk;
-using ZK.Utils;
+using OBMEVAN.Utils;
 
 namespace OBMEVAN.MachinesManager
 {
@@ -2087,7 +2087,7 @@ namespace OBMEVAN.MachinesManager
              for (int j = 0; j < lstFace.Count(); j++)
              {
                  faceTemp = lstFace.ElementAt(j);
-                 if (faceTemp.FaceId != (byte)FaceType.ODFaceFp)
+                 if (faceTemp.FaceType != (byte)FaceType.ODFaceFp)
                  {
                      // The pending run is compared by its first entry's Pin. A new Pin flushes the
                      // run and starts a new one with the current face.
