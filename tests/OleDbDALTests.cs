@@ -122,7 +122,7 @@ namespace OBMEVAN.Tests
             Dictionary<int, int> counts = dal.GetUserId_FaceTempCountDic("");
             Assert.Equal(2, counts[1]);
             Assert.Equal(1, counts[2]);
-            Assert.Equal(1, dal.GetUserId_FaceTempCountDic("pin=2").Count);
+            Assert.Single(dal.GetUserId_FaceTempCountDic("pin=2"));
             Dictionary<int, Dictionary<int, int>> faces = dal.GetPIN_FaceIdDic();
             Assert.Equal(new[] { 0, 1 }, faces[1].Values);
             Assert.Equal(all[1].TemplateId, Assert.Single(faces[1], f => f.Value == 1).Key);

@@ -114,6 +114,7 @@ namespace DeviceStandIn
         public int Port = 4370;
         public bool PoweredOn = true;
         public int DoorState;
+        public int LockDelay;
         public string Firmware = "Ver 6.60 Apr 2026";
         private int commPassword;
         private TimeSpan clockOffset;
@@ -338,6 +339,7 @@ namespace DeviceStandIn
         public int Unlock(int delay)
         {
             DoorState = 1;
+            LockDelay = delay;
             Queue(() => OnDoor?.Invoke(4));
             return 0;
         }
