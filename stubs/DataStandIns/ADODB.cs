@@ -140,14 +140,17 @@ namespace ADODB
 
     public class Connection
     {
-        internal SqliteConnection Inner;
-        internal SqliteTransaction Transaction;
+        private readonly StandInConnection link = new StandInConnection();
 
-        public string ConnectionString { get; set; }
+        public string ConnectionString
+        {
+            get { return link.ConnectionString; }
+            set { link.ConnectionString = value; }
+        }
 
         public int State
         {
-            get { return (int)(Inner == null ? ObjectStateEnum.adStateClosed : ObjectStateEnum.adStateOpen); }
+            get { return (int)(link.Inner == null ? ObjectStateEnum.adStateClosed : ObjectStateEnum.adStateOpen); }
         }
 
         public event ConnectionEvents_BeginTransCompleteEventHandler BeginTransComplete;
@@ -160,21 +163,12 @@ namespace ADODB
             {
                 this.ConnectionString = ConnectionString;
             }
-            Inner = StandInDatabase.Open(this.ConnectionString);
+            link.Open();
         }
 
         public void Close()
         {
-            if (Transaction != null)
-            {
-                Transaction.Dispose();
-                Transaction = null;
-            }
-            if (Inner != null)
-            {
-                Inner.Dispose();
-                Inner = null;
-            }
+            link.Close();
         }
 
         public Recordset Execute(string CommandText, out object RecordsAffected, int Options = -1)
@@ -188,7 +182,7 @@ namespace ADODB
 
         public int BeginTrans()
         {
-            Transaction = Live().BeginTransaction();
+            link.Transaction = link.Live().BeginTransaction();
             EventStatusEnum status = EventStatusEnum.adStatusOK;
             if (BeginTransComplete != null)
             {
@@ -219,37 +213,25 @@ namespace ADODB
 
         private void EndTransaction(bool commit)
         {
-            if (Transaction == null)
+            if (link.Transaction == null)
             {
                 throw new InvalidOperationException("No transaction is active.");
             }
             if (commit)
             {
-                Transaction.Commit();
+                link.Transaction.Commit();
             }
             else
             {
-                Transaction.Rollback();
+                link.Transaction.Rollback();
             }
-            Transaction.Dispose();
-            Transaction = null;
-        }
-
-        private SqliteConnection Live()
-        {
-            if (Inner == null)
-            {
-                throw new InvalidOperationException("The connection is closed.");
-            }
-            return Inner;
+            link.Transaction.Dispose();
+            link.Transaction = null;
         }
 
         internal SqliteCommand CreateCommand(string sql)
         {
-            SqliteCommand cmd = Live().CreateCommand();
-            cmd.CommandText = sql;
-            cmd.Transaction = Transaction;
-            return cmd;
+            return link.CreateCommand(sql);
         }
     }
 

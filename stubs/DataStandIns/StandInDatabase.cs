@@ -105,7 +105,7 @@ namespace DataStandIns
     }
 
     /// <summary>
-    /// What the OLE DB and SQL client connections share.
+    /// What the OLE DB, SQL client and ADO connections share.
     /// </summary>
     public class StandInConnection : IDisposable
     {
@@ -143,13 +143,18 @@ namespace DataStandIns
             Close();
         }
 
-        internal SqliteCommand CreateCommand(string sql)
+        internal SqliteConnection Live()
         {
             if (Inner == null)
             {
                 throw new InvalidOperationException("The connection is not open.");
             }
-            SqliteCommand cmd = Inner.CreateCommand();
+            return Inner;
+        }
+
+        internal SqliteCommand CreateCommand(string sql)
+        {
+            SqliteCommand cmd = Live().CreateCommand();
             cmd.CommandText = sql;
             cmd.Transaction = Transaction;
             return cmd;
