@@ -2,6 +2,7 @@ extern alias DataStandIns;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Reflection;
 using DataStandIns::ADODB;
 using DataStandIns::System.Data.SqlClient;
@@ -127,7 +128,8 @@ namespace OBMEVAN.Tests
         [Fact]
         public void SqlDbExRunsItsThreeExecuteFormsAndQueryOnTheSharedConnection()
         {
-            DbHelperSqlDbEx.ConnectionString = "Data Source=.;Database=obm_sqldbex_" + Guid.NewGuid().ToString("N") + ";User ID=sa;Password=x;";
+            string catalog = "obm_sqldbex_" + Guid.NewGuid().ToString("N");
+            DbHelperSqlDbEx.ConnectionString = "Data Source=.;Database=" + catalog + ";User ID=sa;Password=x;";
             Assert.True(DbHelperSqlDbEx.Open());
             try
             {
@@ -145,6 +147,13 @@ namespace OBMEVAN.Tests
                 Assert.True(DbHelperSqlDbEx.Close());
             }
             Assert.False(DbHelperSqlDbEx.Close());
+
+            // A folder in the database file's place can't be opened: the overload still returns -1.
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, catalog + ".db");
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+            Assert.Equal(-1, DbHelperSqlDbEx.ExecuteSql("select 1", true));
+            Directory.Delete(file);
         }
     }
 }

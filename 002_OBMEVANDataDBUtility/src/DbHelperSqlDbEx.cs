@@ -158,9 +158,9 @@ namespace OBMEVAN.Data.DBUtility
         {
             // This overload never throws: any failure, including opening the connection, returns
             // -1, which callers can tell apart from 0 rows affected.
-            Open();
             try
             {
+                Open();
                 using (SqlCommand cmd = new SqlCommand())
                 {
                     try
