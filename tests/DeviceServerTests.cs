@@ -50,6 +50,9 @@ namespace OBMEVAN.Tests
         {
             Assert.True(server.IsConnected);
             Assert.Same(machine, server.DevInfo);
+            // The terminal answers the address it was set up at, so the server connects to it again.
+            Assert.Equal(0, server.STD_GetDeviceParam(machine));
+            Assert.Equal(address, machine.IP);
             Assert.False(string.IsNullOrEmpty(server.GetSDKVersion()));
             Assert.Equal(0, server.Disconnect());
             Assert.False(server.IsConnected);
@@ -399,6 +402,15 @@ namespace OBMEVAN.Tests
             Assert.Equal(7, events[2].DevID);
             Assert.Equal(0, server.STD_RaiseEvent());
             Assert.Equal(4, events.Count);
+
+            // The monitor goes on after the terminal reboots and the server connects again.
+            Assert.Equal(0, server.RebootDevice());
+            Assert.Equal(0, server.Connect());
+            Assert.True(server.IsMonitoring);
+            terminal.Punch("1", 1);
+            terminal.SwipeCard(1001);
+            Assert.Equal(2, server.STD_RaiseEvent());
+            Assert.Equal(new[] { EventType.DeviceDisconnect, EventType.DeviceConnect, EventType.AuthSucceeded, EventType.Card }, events.Skip(4).Select(e => e.EType).ToArray());
 
             Assert.Equal(0, server.STD_StopMonitor());
             Assert.False(server.IsConnected);

@@ -31,6 +31,10 @@ namespace OBMEVAN.MachinesManager
 
         private Terminal _terminal = null;
         private bool _eventsRegistered = false;
+        /// <summary>
+        /// RegEvent 注册过的事件，重新连接后再次注册
+        /// </summary>
+        private RegRTEventCode? _registeredEvent = null;
 
         public STDDevComm(Machines dev)
         {
@@ -86,6 +90,10 @@ namespace OBMEVAN.MachinesManager
             }
             _terminal = terminal;
             _terminal.OnDisConnected += Terminal_OnDisConnected;
+            if (_registeredEvent.HasValue)
+            {
+                RegEvent(_registeredEvent.Value);
+            }
             PinWidth = ReadIntOption("~PIN2Width");
             LockFunOn = ReadIntOption("~LockFunOn");
             bool isTft;
@@ -172,6 +180,10 @@ namespace OBMEVAN.MachinesManager
                 _terminal.OnFingerFeature += Terminal_OnFingerFeature;
                 _terminal.OnEnrollFingerEx += Terminal_OnEnrollFingerEx;
                 _eventsRegistered = true;
+            }
+            if (result >= RUN_SUCCESS)
+            {
+                _registeredEvent = code;
             }
             return result;
         }

@@ -79,6 +79,7 @@ namespace DeviceStandIn
                 if (!terminals.TryGetValue(address, out terminal))
                 {
                     terminal = new Terminal();
+                    terminal.options["IPAddress"] = address;
                     terminals.Add(address, terminal);
                 }
                 return terminal;
