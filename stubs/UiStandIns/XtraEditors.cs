@@ -10,7 +10,7 @@ namespace DevExpress.XtraEditors
 {
     /// <summary>
     /// A text box with its ContextImage on the left; while it is empty and not being typed in,
-    /// NullValuePrompt is shown in its place.
+    /// NullValuePrompt lies over it. A click anywhere on the edit puts the caret in the box.
     /// </summary>
     public class TextEdit : UserControl
     {
@@ -30,7 +30,9 @@ namespace DevExpress.XtraEditors
             Prompt.AutoSize = false;
             Prompt.Dock = DockStyle.Fill;
             Prompt.BackColor = SystemColors.Window;
-            Prompt.Click += (s, e) => Focus();
+            Prompt.Click += (s, e) => Box.Focus();
+            Picture.Click += (s, e) => Box.Focus();
+            Click += (s, e) => Box.Focus();
             Box.TextChanged += (s, e) => { UpdatePrompt(); OnTextChanged(e); };
             Box.LostFocus += (s, e) => UpdatePrompt();
             Controls.Add(Prompt);
@@ -58,15 +60,12 @@ namespace DevExpress.XtraEditors
         {
             base.OnEnter(e);
             Prompt.Visible = false;
-            Box.Visible = true;
             Box.Focus();
         }
 
         internal void UpdatePrompt()
         {
-            bool showPrompt = Box.Text.Length == 0 && !Box.Focused && Prompt.Text.Length > 0;
-            Prompt.Visible = showPrompt;
-            Box.Visible = !showPrompt;
+            Prompt.Visible = Box.Text.Length == 0 && !Box.Focused && Prompt.Text.Length > 0;
         }
     }
 
