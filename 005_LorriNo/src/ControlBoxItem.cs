@@ -5,12 +5,11 @@ using System.Windows.Forms;
 namespace LorriNo
 {
     /// <summary>
-    /// 窗口控制按钮：平时显示 NormalImage，鼠标悬停显示 MouseHoverImage，选中时显示 SelectedImage
+    /// 窗口控制按钮：平时显示 NormalImage，鼠标悬停显示 MouseHoverImage
     /// </summary>
     public class ControlBoxItem : Control
     {
         private bool _mouseHover;
-        private bool _selected;
 
         public ControlBoxItem()
         {
@@ -30,19 +29,6 @@ namespace LorriNo
         public Color MouseHoverFontColor { get; set; }
         public Color SelectedFontColor { get; set; }
         public Color SelectedAndMouseHoverFontColor { get; set; }
-
-        /// <summary>
-        /// 是否选中
-        /// </summary>
-        public bool Selected
-        {
-            get { return _selected; }
-            set
-            {
-                _selected = value;
-                Invalidate();
-            }
-        }
         #endregion
 
         protected override void OnMouseEnter(EventArgs e)
@@ -64,13 +50,7 @@ namespace LorriNo
             Image image = NormalImage;
             Color backColor = NormalBackColor;
             Color fontColor = NormalFontColor;
-            if (_selected)
-            {
-                image = SelectedImage ?? image;
-                backColor = _mouseHover ? SelectedAndMouseHoverBackColor : SelectedBackColor;
-                fontColor = _mouseHover ? SelectedAndMouseHoverFontColor : SelectedFontColor;
-            }
-            else if (_mouseHover)
+            if (_mouseHover)
             {
                 image = MouseHoverImage ?? image;
                 backColor = MouseHoverBackColor;
