@@ -18,6 +18,8 @@ namespace OBMEVAN.Tests
         private class QueryHelper : DbHelperADODB
         {
             public static DataTable Run(string sql) { return Query(sql); }
+            public static Type TypeOf(DataTypeEnum type) { return SwitchDataType(type); }
+            public static DbType DbTypeOf(DataTypeEnum type) { return GetDbType(type); }
         }
 
         public DBUtilityTests()
@@ -70,6 +72,9 @@ namespace OBMEVAN.Tests
             Assert.Equal(DataTypeEnum.adDate, DbHelperADODB.CreateParameter("@p", DateTime.Now).Type);
             Assert.Equal(DataTypeEnum.adInteger, DbHelperADODB.CreateParameter("@p", "5", ParameterDirectionEnum.adParamInput, DataTypeEnum.adInteger).Type);
             Assert.Equal(int.MaxValue, p.Size);
+            Assert.Equal(typeof(DateTime), QueryHelper.TypeOf(DataTypeEnum.adDBTimeStamp));
+            Assert.Equal(typeof(string), QueryHelper.TypeOf(DataTypeEnum.adChar));
+            Assert.Equal(DbType.DateTime, QueryHelper.DbTypeOf(DataTypeEnum.adDBTimeStamp));
         }
 
         [Fact]
@@ -138,6 +143,8 @@ namespace OBMEVAN.Tests
                 Assert.Equal(1, DbHelperSqlDbEx.ExecuteSql("insert into u values (@n)", false, new SqlParameter("@n", null)));
                 Assert.Equal(-1, DbHelperSqlDbEx.ExecuteSql("insert into missing values (1)", true));
                 Assert.ThrowsAny<Exception>(() => DbHelperSqlDbEx.ExecuteSql("insert into missing values (1)"));
+                // A shared connection the driver closed (a severe error, a dropped network) opens again.
+                ((SqlConnection)typeof(DbHelperSqlDbEx).GetField("m_connection", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Close();
                 DataSet ds = DbHelperSqlDbEx.Query("select Name from u order by Name");
                 Assert.Equal(2, ds.Tables["ds"].Rows.Count);
                 Assert.Equal(DBNull.Value, ds.Tables["ds"].Rows[0][0]);

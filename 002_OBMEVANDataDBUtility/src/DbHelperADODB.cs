@@ -358,12 +358,12 @@ namespace OBMEVAN.Data.DBUtility
                 case ADODB.DataTypeEnum.adBoolean: return typeof(Boolean);
                 case ADODB.DataTypeEnum.adBSTR: return typeof(String);
                 case ADODB.DataTypeEnum.adChapter: return typeof(Object);
-                case ADODB.DataTypeEnum.adChar: return typeof(Char);
+                case ADODB.DataTypeEnum.adChar: return typeof(String);
                 case ADODB.DataTypeEnum.adCurrency: return typeof(Decimal);
                 case ADODB.DataTypeEnum.adDate: return typeof(DateTime);
                 case ADODB.DataTypeEnum.adDBDate: return typeof(DateTime);
                 case ADODB.DataTypeEnum.adDBTime: return typeof(DateTime);
-                case ADODB.DataTypeEnum.adDBTimeStamp: return typeof(TimeSpan);
+                case ADODB.DataTypeEnum.adDBTimeStamp: return typeof(DateTime);
                 case ADODB.DataTypeEnum.adDecimal: return typeof(Decimal);
                 case ADODB.DataTypeEnum.adDouble: return typeof(Double);
                 case ADODB.DataTypeEnum.adEmpty: return typeof(Object);
@@ -403,8 +403,8 @@ namespace OBMEVAN.Data.DBUtility
         /// <returns></returns>
         protected static DbType GetDbType(DataTypeEnum type)
         {
-            // ANSI types (adBSTR, adVarChar, adChar) map to AnsiString variants and wide types to
-            // String variants; unlisted types fall to Object.
+            // ANSI types (adVarChar, adChar) map to AnsiString variants and wide types (adBSTR
+            // included) to String variants; unlisted types fall to Object.
             switch (type)
             {
                 case DataTypeEnum.adBigInt:
@@ -414,7 +414,7 @@ namespace OBMEVAN.Data.DBUtility
                 case DataTypeEnum.adBoolean:
                     return (DbType.Boolean);
                 case DataTypeEnum.adBSTR:
-                    return (DbType.AnsiString);
+                    return (DbType.String);
                 case DataTypeEnum.adChapter:
                     return (DbType.Object);
                 case DataTypeEnum.adChar:
@@ -428,11 +428,11 @@ namespace OBMEVAN.Data.DBUtility
                 case DataTypeEnum.adDBTime:
                     return (DbType.Time);
                 case DataTypeEnum.adDBTimeStamp:
-                    return (DbType.Binary);
+                    return (DbType.DateTime);
                 case DataTypeEnum.adDecimal:
                     return (DbType.Decimal);
                 case DataTypeEnum.adDouble:
-                    return (DbType.Decimal);
+                    return (DbType.Double);
                 case DataTypeEnum.adEmpty:
                     return (DbType.Object);
                 case DataTypeEnum.adError:
@@ -458,7 +458,7 @@ namespace OBMEVAN.Data.DBUtility
                 case DataTypeEnum.adPropVariant:
                     return (DbType.Object);
                 case DataTypeEnum.adSingle:
-                    return (DbType.Decimal);
+                    return (DbType.Single);
                 case DataTypeEnum.adSmallInt:
                     return (DbType.Int16);
                 case DataTypeEnum.adTinyInt:
@@ -588,7 +588,7 @@ namespace OBMEVAN.Data.DBUtility
             }
             else if (pValue is TimeSpan)
             {
-                return ADODB.DataTypeEnum.adDBTimeStamp;
+                return ADODB.DataTypeEnum.adDBTime;
             }
             else if (pValue is Boolean)
             {

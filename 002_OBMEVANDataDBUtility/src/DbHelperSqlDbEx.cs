@@ -84,9 +84,9 @@ namespace OBMEVAN.Data.DBUtility
             }
             if (m_connection != null)
             {
-                // Both the flag and the state are checked, so calling Open again on an open
-                // connection does nothing.
-                if (!m_iOpen && m_connection.State != System.Data.ConnectionState.Open)
+                // The state is checked, so calling Open again on an open connection does nothing,
+                // and one the driver closed (the flag still set) is opened again.
+                if (m_connection.State != System.Data.ConnectionState.Open)
                 {
                     m_connection.Open();
                     m_iOpen = true;
@@ -177,6 +177,10 @@ namespace OBMEVAN.Data.DBUtility
                     finally
                     {
                         cmd.Dispose();
+                        if (isCloseConnection)
+                        {
+                            Close();
+                        }
                     }
                 }
             }
