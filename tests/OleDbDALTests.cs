@@ -41,6 +41,7 @@ namespace OBMEVAN.Tests
             string original = host.ConnectionString;
             host.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=other.mdb";
             Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=other.mdb", DbHelperOleDb.connectionString);
+            Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=other.mdb", DbHelperOleDbEx.ConnectionString);
             host.ConnectionString = original;
             plug.UnLoad();
             Assert.Null(host.GetService(typeof(IAccDoor)));

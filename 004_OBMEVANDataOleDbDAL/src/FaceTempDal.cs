@@ -81,11 +81,46 @@ namespace OBMEVAN.Data.OleDbDAL
             {
                 DbHelperADODB db = new DbHelperADODB();
                 db.Open();
-                var rs = db.GetRecordSet("FaceTemp", ADODB.CommandTypeEnum.adCmdTable);
-                foreach (var model in list)
+                try
                 {
+                    var rs = db.GetRecordSet("FaceTemp", ADODB.CommandTypeEnum.adCmdTable);
+                    foreach (var model in list)
+                    {
 
-                    rs.AddNew(Type.Missing, Type.Missing);
+                        rs.AddNew(Type.Missing, Type.Missing);
+                        rs.Fields["UserNo"].Value = model.UserId;
+                        rs.Fields["Size"].Value = model.Size;
+                        rs.Fields["Pin"].Value = model.Pin;
+                        rs.Fields["FaceId"].Value = model.FaceId;
+                        rs.Fields["Valid"].Value = model.Valid;
+                        rs.Fields["Reserve"].Value = model.Reserve;
+                        rs.Fields["ActiveTime"].Value = model.ActiveTime;
+                        rs.Fields["VFCOUNT"].Value = model.VFCOUNT;
+                        rs.Fields["Template"].Value = model.Template;
+                        rs.Fields["FaceType"].Value = model.FaceType;
+                        rs.Update(Type.Missing, Type.Missing);
+                    }
+                    rs.Close();
+                }
+                finally
+                {
+                    db.Close();
+                }
+            }
+        }
+
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		public bool Update(OBMEVAN.Data.Model.FaceTemp model)
+		{
+           DbHelperADODB db = new DbHelperADODB();
+            db.Open();
+            try
+            {
+                var rs = db.GetRecordSet("Select * from FaceTemp Where TemplateId=" + model.TemplateId, ADODB.CommandTypeEnum.adCmdText);
+                if (rs.RecordCount > 0)
+                {
                     rs.Fields["UserNo"].Value = model.UserId;
                     rs.Fields["Size"].Value = model.Size;
                     rs.Fields["Pin"].Value = model.Pin;
@@ -97,39 +132,15 @@ namespace OBMEVAN.Data.OleDbDAL
                     rs.Fields["Template"].Value = model.Template;
                     rs.Fields["FaceType"].Value = model.FaceType;
                     rs.Update(Type.Missing, Type.Missing);
+                    rs.Close();
+                    return true;
                 }
                 rs.Close();
+            }
+            finally
+            {
                 db.Close();
             }
-        }
-
-		/// <summary>
-		/// 更新一条数据
-		/// </summary>
-		public bool Update(OBMEVAN.Data.Model.FaceTemp model)
-		{
-           DbHelperADODB db = new DbHelperADODB();
-            db.Open();
-            var rs = db.GetRecordSet("Select * from FaceTemp Where TemplateId=" + model.TemplateId, ADODB.CommandTypeEnum.adCmdText);
-            if (rs.RecordCount > 0)
-            {
-                rs.Fields["UserNo"].Value = model.UserId;
-                rs.Fields["Size"].Value = model.Size;
-                rs.Fields["Pin"].Value = model.Pin;
-                rs.Fields["FaceId"].Value = model.FaceId;
-                rs.Fields["Valid"].Value = model.Valid;
-                rs.Fields["Reserve"].Value = model.Reserve;
-                rs.Fields["ActiveTime"].Value = model.ActiveTime;
-                rs.Fields["VFCOUNT"].Value = model.VFCOUNT;
-                rs.Fields["Template"].Value = model.Template;
-                rs.Fields["FaceType"].Value = model.FaceType;
-                rs.Update(Type.Missing, Type.Missing);
-                rs.Close();
-                db.Close(); 
-                return true;
-            }
-            rs.Close();
-            db.Close();
             return false;
 
 		}
@@ -143,29 +154,35 @@ namespace OBMEVAN.Data.OleDbDAL
             {
                 DbHelperADODB db = new DbHelperADODB();
                 db.Open();
-                var rs = db.GetRecordSet("FaceTemp", ADODB.CommandTypeEnum.adCmdTable);
-                foreach (var model in list)
+                try
                 {
-                    if (rs.RecordCount > 0)
-                        rs.MoveFirst();
-                    rs.Find(string.Format("TemplateId={0}", model.TemplateId));
-                    if (!rs.EOF)
+                    var rs = db.GetRecordSet("FaceTemp", ADODB.CommandTypeEnum.adCmdTable);
+                    foreach (var model in list)
                     {
-                        rs.Fields["UserNo"].Value = model.UserId;
-                        rs.Fields["Size"].Value = model.Size;
-                        rs.Fields["Pin"].Value = model.Pin;
-                        rs.Fields["FaceId"].Value = model.FaceId;
-                        rs.Fields["Valid"].Value = model.Valid;
-                        rs.Fields["Reserve"].Value = model.Reserve;
-                        rs.Fields["ActiveTime"].Value = model.ActiveTime;
-                        rs.Fields["VFCOUNT"].Value = model.VFCOUNT;
-                        rs.Fields["Template"].Value = model.Template;
-                        rs.Fields["FaceType"].Value = model.FaceType;
-                        rs.Update(Type.Missing, Type.Missing);
+                        if (rs.RecordCount > 0)
+                            rs.MoveFirst();
+                        rs.Find(string.Format("TemplateId={0}", model.TemplateId));
+                        if (!rs.EOF)
+                        {
+                            rs.Fields["UserNo"].Value = model.UserId;
+                            rs.Fields["Size"].Value = model.Size;
+                            rs.Fields["Pin"].Value = model.Pin;
+                            rs.Fields["FaceId"].Value = model.FaceId;
+                            rs.Fields["Valid"].Value = model.Valid;
+                            rs.Fields["Reserve"].Value = model.Reserve;
+                            rs.Fields["ActiveTime"].Value = model.ActiveTime;
+                            rs.Fields["VFCOUNT"].Value = model.VFCOUNT;
+                            rs.Fields["Template"].Value = model.Template;
+                            rs.Fields["FaceType"].Value = model.FaceType;
+                            rs.Update(Type.Missing, Type.Missing);
+                        }
                     }
+                    rs.Close();
                 }
-                rs.Close();
-                db.Close();
+                finally
+                {
+                    db.Close();
+                }
             }
         }
 

@@ -125,6 +125,7 @@ namespace OBMEVAN.Data.OleDbDAL
         void Application_ConnectionStringCahengedEvent(object sender, EventArgs e)
         {           
             DbHelperOleDb.connectionString = Application.ConnectionString;
+            DbHelperOleDbEx.ConnectionString = Application.ConnectionString;
         }
 
         public override void UnLoad()
@@ -132,9 +133,21 @@ namespace OBMEVAN.Data.OleDbDAL
             base.UnLoad();
             if (this.Application != null)
             {
+                this.Application.ConnectionStringCahengedEvent -= new EventHandler(Application_ConnectionStringCahengedEvent);
                 if (Application.GetService(typeof(IAccDoor)) != null)
                 {
                     Application.RemoveService(typeof(IAccDoor));
+                    //其余服务：本插件的DAL对象所提供的每个接口
+                    foreach (Type type in PlugAssembly.GetTypes())
+                    {
+                        foreach (Type service in type.GetInterfaces())
+                        {
+                            if (type.IsInstanceOfType(Application.GetService(service)))
+                            {
+                                Application.RemoveService(service);
+                            }
+                        }
+                    }
                 }
             }
         }

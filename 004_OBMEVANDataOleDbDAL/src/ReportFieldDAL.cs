@@ -40,24 +40,35 @@ namespace OBMEVAN.Data.OleDbDAL
             DbHelperADODB db = new DbHelperADODB();
 
             db.Open();
-            db.BeginTransaction();
-            ADODB.Recordset rs = db.GetRecordSet("ReportField", ADODB.CommandTypeEnum.adCmdTable);
-
-            for (int i = 0; i < lstModel.Count; i++)
+            try
             {
-                OBMEVAN.Data.Model.ReportField model = lstModel[i];
-                rs.AddNew(Type.Missing, Type.Missing);
-                rs.Fields["CRId"].Value = model.CRId;
-                rs.Fields["TableName"].Value = model.TableName;
-                rs.Fields["FieldName"].Value = model.FieldName;
-                rs.Fields["ShowIndex"].Value = model.ShowIndex;
+                db.BeginTransaction();
+                ADODB.Recordset rs = db.GetRecordSet("ReportField", ADODB.CommandTypeEnum.adCmdTable);
 
-                rs.Update(Type.Missing, Type.Missing);
-                iret++;
+                for (int i = 0; i < lstModel.Count; i++)
+                {
+                    OBMEVAN.Data.Model.ReportField model = lstModel[i];
+                    rs.AddNew(Type.Missing, Type.Missing);
+                    rs.Fields["CRId"].Value = model.CRId;
+                    rs.Fields["TableName"].Value = model.TableName;
+                    rs.Fields["FieldName"].Value = model.FieldName;
+                    rs.Fields["ShowIndex"].Value = model.ShowIndex;
+
+                    rs.Update(Type.Missing, Type.Missing);
+                    iret++;
+                }
+
+                db.CommitTransaction();
             }
-           
-            db.CommitTransaction();
-            db.Dispose();
+            catch
+            {
+                db.RollbackTransaction();
+                throw;
+            }
+            finally
+            {
+                db.Dispose();
+            }
             return iret;
         }
 
