@@ -121,14 +121,16 @@ namespace LorriNo
             StringFormat strFormat = new StringFormat();
             strFormat.Alignment = StringAlignment.Center;
             strFormat.LineAlignment = StringAlignment.Center;
+            SolidBrush textBrush = new SolidBrush(btn.ForeColor);
 
             // The bitmaps take the button's size at load time and are not redrawn afterwards.
             btnImg = new Bitmap(btn.Width, btn.Height);
             Graphics g = Graphics.FromImage(btnImg);
             fillBrush = new SolidBrush(ThemeColors.Theme);
             g.FillRectangle(fillBrush, new Rectangle(0, 0, btnImg.Width, btnImg.Height));
-            g.DrawString(btn.Text, btn.Font, new SolidBrush(btn.ForeColor), new RectangleF(new PointF(0, 0), btn.Size), strFormat);
+            g.DrawString(btn.Text, btn.Font, textBrush, new RectangleF(new PointF(0, 0), btn.Size), strFormat);
             g.Dispose();
+            fillBrush.Dispose();
             btn.Image = btnImg;
 
             // The second bitmap has the same caption on a dark fill and serves as both the hover
@@ -137,10 +139,13 @@ namespace LorriNo
             g = Graphics.FromImage(btnImg);
             fillBrush = new SolidBrush(Color.FromArgb(0x3f, 0x42, 0x45));
             g.FillRectangle(fillBrush, new Rectangle(0, 0, btnImg.Width, btnImg.Height));
-            g.DrawString(btn.Text, btn.Font, new SolidBrush(btn.ForeColor), new RectangleF(new PointF(0, 0), btn.Size), strFormat);
+            g.DrawString(btn.Text, btn.Font, textBrush, new RectangleF(new PointF(0, 0), btn.Size), strFormat);
             g.Dispose();
+            fillBrush.Dispose();
             btn.HoverImage = btnImg;
             btn.PressedImage = btnImg;
+            textBrush.Dispose();
+            strFormat.Dispose();
 
             // The caption is now baked into both bitmaps, so clearing it stops the button from
             // drawing the text a second time over the image.
