@@ -2746,7 +2746,10 @@ namespace OBMEVAN.MachinesManager
 
         void STD_Comm_OnDisconnected()
         {
-            if (OnRTEvent == null || IsMonitoring == false) return;
+            // Taken once, so a stop on another thread that removes the handler meanwhile can't
+            // leave a null delegate to call.
+            DeviceRTEventHandler onRTEvent = OnRTEvent;
+            if (onRTEvent == null || IsMonitoring == false) return;
 
             ObjRTLogInfo log = new ObjRTLogInfo();
 
@@ -2762,11 +2765,12 @@ namespace OBMEVAN.MachinesManager
             log.VerifyType = "200";
             log.WarningStatus = "";
 
-            OnRTEvent(DevInfo, log);
+            onRTEvent(DevInfo, log);
         }
         void STD_Comm_OnConnected()
         {
-            if (OnRTEvent == null || IsMonitoring == false) return;
+            DeviceRTEventHandler onRTEvent = OnRTEvent;
+            if (onRTEvent == null || IsMonitoring == false) return;
 
             ObjRTLogInfo log = new ObjRTLogInfo();
 
@@ -2782,12 +2786,13 @@ namespace OBMEVAN.MachinesManager
             log.VerifyType = "200";
             log.WarningStatus = "";
 
-            OnRTEvent(DevInfo, log);
+            onRTEvent(DevInfo, log);
         }
 
         void STD_Comm_OnDoor(int EventType)
         {
-            if (OnRTEvent == null || IsMonitoring == false) return;
+            DeviceRTEventHandler onRTEvent = OnRTEvent;
+            if (onRTEvent == null || IsMonitoring == false) return;
 
             ObjRTLogInfo log = new ObjRTLogInfo();
 
@@ -2826,12 +2831,13 @@ namespace OBMEVAN.MachinesManager
             log.VerifyType = "200";
             log.WarningStatus = "";
 
-            OnRTEvent(DevInfo, log);
+            onRTEvent(DevInfo, log);
         }
 
         void STD_Comm_OnAlarm(int AlarmType, int EnrollNumber, int Verified)
         {
-            if (OnRTEvent == null || IsMonitoring == false) return;
+            DeviceRTEventHandler onRTEvent = OnRTEvent;
+            if (onRTEvent == null || IsMonitoring == false) return;
 
             ObjRTLogInfo log = new ObjRTLogInfo();
 
@@ -2867,12 +2873,13 @@ namespace OBMEVAN.MachinesManager
                     log.EType = EventType.GeneralAlarm;
                     break;
             }
-            OnRTEvent(DevInfo, log);
+            onRTEvent(DevInfo, log);
         }
 
         void STD_Comm_OnAttTransaction(string EnrollNumber, int IsInValid, int AttState, int VerifyMethod, int Year, int Month, int Day, int Hour, int Minute, int Second, int WorkCode)
         {
-            if (OnRTEvent == null || IsMonitoring == false) return;
+            DeviceRTEventHandler onRTEvent = OnRTEvent;
+            if (onRTEvent == null || IsMonitoring == false) return;
 
             // On non-TFT devices with the extended user format, the raw verify method is passed
             // through unchanged. Otherwise it is translated to the codes listed below.
@@ -2930,7 +2937,7 @@ namespace OBMEVAN.MachinesManager
             }
             log.WarningStatus = "";
 
-            OnRTEvent(DevInfo, log);
+            onRTEvent(DevInfo, log);
 
 
         }
@@ -2939,7 +2946,8 @@ namespace OBMEVAN.MachinesManager
         {
             // Only verifications with UserID of 0 or below produce a log. Positive ids are skipped
             // here.
-            if (OnRTEvent == null || UserID > 0 || IsMonitoring == false) return;
+            DeviceRTEventHandler onRTEvent = OnRTEvent;
+            if (onRTEvent == null || UserID > 0 || IsMonitoring == false) return;
 
             ObjRTLogInfo log = new ObjRTLogInfo();
 
@@ -2955,7 +2963,7 @@ namespace OBMEVAN.MachinesManager
             log.VerifyType = "200";
             log.WarningStatus = "";
 
-            OnRTEvent(DevInfo, log);
+            onRTEvent(DevInfo, log);
         }
         #endregion
 
