@@ -34,7 +34,7 @@ namespace OBMEVAN.Access.system
                 SkinEngine.SkinFormOnly = true;
                 // The same stream is given to both the skin item and the engine so that the
                 // built-in skin added above reads its data from this resource.
-                SkinEngine.SkinStream = ZKAccessSkin.SkinSteam = new MemoryStream(Resources_torraNia.ZKAccess_Blue);
+                SkinEngine.SkinStream = ZKAccessSkin.SkinSteam = new MemoryStream(Resources.ZKAccess_Blue);
                 SkinEngine.ResSysMenuClose = ShowMsgInfos.GetInfo("Close", "关闭(&C)");
                 SkinEngine.ResSysMenuMax = ShowMsgInfos.GetInfo("MaximizeOrRestor", "最大化/还原(&X)");
                 SkinEngine.ResSysMenuMin = ShowMsgInfos.GetInfo("Minimize", "最小化(&N)");
@@ -138,7 +138,7 @@ namespace OBMEVAN.Access.system
             try
             {
                 //设置背景图片
-                this.pnlTitle.BackgroundImage = Resources_torraNia.LogoLarge;
+                this.pnlTitle.BackgroundImage = Resources.LogoLarge;
                 ///背景图片重绘
                 this.pnlTitle.BackgroundImageLayout = ImageLayout.Zoom;
                 //窗体显示的Caption

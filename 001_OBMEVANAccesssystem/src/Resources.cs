@@ -4,9 +4,9 @@ using System.Resources;
 namespace OBMEVAN.Access.system
 {
     /// <summary>
-    /// 登录程序资源(皮肤数据、标志图片)，读自 Resources_torraNia.resx
+    /// 登录程序资源(皮肤数据、标志图片)，读自 Resources.resx
     /// </summary>
-    internal class Resources_torraNia
+    internal class Resources
     {
         private static ResourceManager resourceMan;
 
@@ -16,7 +16,7 @@ namespace OBMEVAN.Access.system
             {
                 if (resourceMan == null)
                 {
-                    resourceMan = new ResourceManager("OBMEVAN.Access.system.Resources_torraNia", typeof(Resources_torraNia).Assembly);
+                    resourceMan = new ResourceManager("OBMEVAN.Access.system.Resources", typeof(Resources).Assembly);
                 }
                 return resourceMan;
             }
