@@ -222,7 +222,7 @@ namespace OBMEVAN.Access.system
                 mySet.TopMost = true;
                 mySet.ShowDialog();
 
-                if (mySet.DataType == 1)
+                if (mySet.DataType == (int)DataType.Access)
                 {
                     AccessSet access = new AccessSet();
                     access.TopMost = true;
@@ -256,7 +256,7 @@ namespace OBMEVAN.Access.system
                         this.Close();
                     }
                 }
-                else if (mySet.DataType == 2)
+                else if (mySet.DataType == (int)DataType.SqlServer)
                 {
                     SqlServerSet sqlserver = new SqlServerSet();
                     sqlserver.TopMost = true;

@@ -293,8 +293,8 @@ namespace OBMEVAN.Data.DBUtility
                 cn = DbHelperADODB.GetConnection();
                 cn.Open("", "", "", -1);
                 rs = new ADODB.Recordset();
-                // -1 is adOptionUnspecified, so the provider decides how to interpret strSql.
-                rs.Open(strSql, cn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockReadOnly, -1);
+                // The provider decides how to interpret strSql.
+                rs.Open(strSql, cn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockReadOnly, (int)ADODB.ExecuteOptionEnum.adOptionUnspecified);
                 // With no rows the returned table has no columns either, not just no rows.
                 if (rs.RecordCount > 0)
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using registant = Microsoft.Win32;
 
 
 namespace OBMEVAN.Data.DBUtility

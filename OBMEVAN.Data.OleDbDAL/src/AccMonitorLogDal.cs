@@ -155,7 +155,7 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["change_time"] != null && dr["change_time"].ToString() != "")
 			{
-				accMonitorLog.change_time = new DateTime?(DateTime.Parse(dr["change_time"].ToString()));
+				accMonitorLog.change_time = DateTime.Parse(dr["change_time"].ToString());
 			}
 			if (dr["create_operator"] != null && dr["create_operator"].ToString() != "")
 			{
@@ -163,7 +163,7 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["create_time"] != null && dr["create_time"].ToString() != "")
 			{
-				accMonitorLog.create_time = new DateTime?(DateTime.Parse(dr["create_time"].ToString()));
+				accMonitorLog.create_time = DateTime.Parse(dr["create_time"].ToString());
 			}
 			if (dr["delete_operator"] != null && dr["delete_operator"].ToString() != "")
 			{
@@ -171,7 +171,7 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["delete_time"] != null && dr["delete_time"].ToString() != "")
 			{
-				accMonitorLog.delete_time = new DateTime?(DateTime.Parse(dr["delete_time"].ToString()));
+				accMonitorLog.delete_time = DateTime.Parse(dr["delete_time"].ToString());
 			}
 			if (dr["status"] != null && dr["status"].ToString() != "")
 			{
@@ -183,7 +183,7 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["time"] != null && dr["time"].ToString() != "")
 			{
-				accMonitorLog.time = new DateTime?(DateTime.Parse(dr["time"].ToString()));
+				accMonitorLog.time = DateTime.Parse(dr["time"].ToString());
 			}
 			if (dr["pin"] != null && dr["pin"].ToString() != "")
 			{

@@ -177,7 +177,7 @@ namespace OBMEVAN.MachinesManager
         /// </returns>
         public int CancelAlarm( int DoorId = 0)
         {
-            return 0;
+            return RUN_SUCCESS;
         }
 
         /// <summary>
@@ -205,7 +205,6 @@ namespace OBMEVAN.MachinesManager
             #region
 
                 int result = RUN_SUCCESS;
-                int WiegandFmtID = 0;
                 int tmpDelaySeconds = DelaySeconds;
 
                 if(STD_Comm == null)
@@ -224,7 +223,6 @@ namespace OBMEVAN.MachinesManager
                     }
                 }
 
-                result = WiegandFmtID;
                 result = STD_Comm.Unlock(tmpDelaySeconds);
 
                 #endregion
@@ -2663,12 +2661,12 @@ namespace OBMEVAN.MachinesManager
             {
                 if (OnRTEvent == null)
                 {
-                    result = STD_Comm.RegEvent(STDDevComm.RegRTEventCode.AllEvent); ;
+                    result = STD_Comm.RegEvent(STDDevComm.RegRTEventCode.AllEvent);
                     if (result >= RUN_SUCCESS)
                     {
                         // Device events reach RTEvent only through this handler. It is attached
                         // only after the event registration succeeds.
-                        OnRTEvent += new DeviceRTEventHandler(STDDevServer_OnRTEvent); ;
+                        OnRTEvent += new DeviceRTEventHandler(STDDevServer_OnRTEvent);
 
                         lstRTLogs = new List<ObjRTLogInfo>();
 
@@ -3122,7 +3120,7 @@ namespace OBMEVAN.MachinesManager
                 return ErrNotInitialized;
 
             result = RUN_SUCCESS;
-            result = STD_Comm.PowerOffDevice(); ;
+            result = STD_Comm.PowerOffDevice();
      
             return result;
         }
