@@ -155,11 +155,11 @@ namespace OBMEVAN.Tests
         [Fact]
         public void RijndaelRoundTripsAndRejectsBadInput()
         {
-            string secret = Rijndael.Instatnce.Encrypt("pässword");
+            string secret = Rijndael.Instance.Encrypt("pässword");
             Assert.NotEqual("pässword", secret);
-            Assert.Equal("pässword", Rijndael.Instatnce.Decrypt(secret));
-            Assert.ThrowsAny<Exception>(() => Rijndael.Instatnce.Decrypt("not encrypted"));
-            Assert.ThrowsAny<Exception>(() => Rijndael.Instatnce.Decrypt(""));
+            Assert.Equal("pässword", Rijndael.Instance.Decrypt(secret));
+            Assert.ThrowsAny<Exception>(() => Rijndael.Instance.Decrypt("not encrypted"));
+            Assert.ThrowsAny<Exception>(() => Rijndael.Instance.Decrypt(""));
         }
     }
 }

@@ -119,7 +119,7 @@ namespace OBMEVAN.Access.system
                 try
                 {
                     //密码解码后存在内存
-                    pass_word.Text = Rijndael.Instatnce.Decrypt(AppSite.Instance.GetNodeValueByName("password"));
+                    pass_word.Text = Rijndael.Instance.Decrypt(AppSite.Instance.GetNodeValueByName("password"));
                     user_id.Text = AppSite.Instance.GetNodeValueByName("username");
                     this.check_save.Checked = true;
                 }
@@ -183,7 +183,7 @@ namespace OBMEVAN.Access.system
                 //保存用户名
                 AppSite.Instance.SetNodeValue("username", user_id.Text);
                 //保存密码
-                string password = Rijndael.Instatnce.Encrypt(pass_word.Text);
+                string password = Rijndael.Instance.Encrypt(pass_word.Text);
                 AppSite.Instance.SetNodeValue("SaveFlag", "true");
                 AppSite.Instance.SetNodeValue("password", password);
             }

@@ -25,7 +25,7 @@ namespace OBMEVAN.Utils
             }
         }
 
-        public static Rijndael Instatnce
+        public static Rijndael Instance
         {
             get { return _instance; }
         }

@@ -96,8 +96,8 @@ namespace OBMEVAN.Data.OleDbDAL
                     //数据库备份设置定时备份
                     OBMEVAN.Data.OleDbDAL.DbBackUpLogDal DblogBack = new DbBackUpLogDal();
                     Application.AddService(typeof(IDbBackUpLog), DblogBack);
-                    OBMEVAN.Data.OleDbDAL.IClockDsTimeDal Ilockds =new IClockDsTimeDal();
-                    Application.AddService(typeof(IIClockDsTime), Ilockds);
+                    OBMEVAN.Data.OleDbDAL.IClockDsTimeDal IClockDsTime = new IClockDsTimeDal();
+                    Application.AddService(typeof(IIClockDsTime), IClockDsTime);
                     OBMEVAN.Data.OleDbDAL.AccWiegandfmtDal AccWiefmt = new AccWiegandfmtDal();
                     Application.AddService(typeof(IAccWiegandfmt), AccWiefmt);
                     OBMEVAN.Data.OleDbDAL.DevCmdsDal DevCmds = new DevCmdsDal();

@@ -2374,27 +2374,27 @@ namespace OBMEVAN.MachinesManager
             }
             if (GenerateHolidayTZ)
             {
-                string HoildayTimeString = "";
+                string HolidayTimeString = "";
                 // The search runs backwards, so the last segment in the list with a non-empty
                 // first holiday slot supplies the holiday zone. That same string is repeated for
                 // all seven days.
                 for (int i = lstTimeZone.Count - 1; i >= 0; i--)
                 {
                     accTime = lstTimeZone[i];
-                    HoildayTimeString = GetTimeZoneString(accTime.holidaytype1_start1, accTime.holidaytype1_end1);
-                    if (!string.IsNullOrEmpty(HoildayTimeString.Trim()))
+                    HolidayTimeString = GetTimeZoneString(accTime.holidaytype1_start1, accTime.holidaytype1_end1);
+                    if (!string.IsNullOrEmpty(HolidayTimeString.Trim()))
                         break;
                 }
-                if (!string.IsNullOrEmpty(HoildayTimeString.Trim()))
+                if (!string.IsNullOrEmpty(HolidayTimeString.Trim()))
                 {
                     sb = new StringBuilder();
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
                     Index++;
                     HolidayTZId = Index;
                     dicTimeZone = new Dictionary<int, string>();
@@ -2477,14 +2477,14 @@ namespace OBMEVAN.MachinesManager
                 if (accTime.TimeZoneHolidayId > 0)
                 {
                     sb = new StringBuilder();
-                    string HoildayTimeString = GetTimeZoneString(accTime.holidaytype1_start1, accTime.holidaytype1_end1);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
-                    sb.Append(HoildayTimeString);
+                    string HolidayTimeString = GetTimeZoneString(accTime.holidaytype1_start1, accTime.holidaytype1_end1);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
+                    sb.Append(HolidayTimeString);
                     if (!dicTimeZone.ContainsKey(accTime.TimeZoneHolidayId))
                     {
                         Index++;
