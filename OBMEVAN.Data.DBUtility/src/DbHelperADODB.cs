@@ -546,31 +546,31 @@ namespace OBMEVAN.Data.DBUtility
             {
                 return ADODB.DataTypeEnum.adUnsignedTinyInt;
             }
-            else if (pValue is Int16 || pValue is Int16)
+            else if (pValue is Int16)
             {
                 return ADODB.DataTypeEnum.adSmallInt;
             }
-            else if (pValue is UInt16 || pValue is UInt16)
+            else if (pValue is UInt16)
             {
                 return ADODB.DataTypeEnum.adUnsignedSmallInt;
             }
-            else if (pValue is Int32 || pValue is Int32)
+            else if (pValue is Int32)
             {
                 return ADODB.DataTypeEnum.adInteger;
             }
-            else if (pValue is UInt32 || pValue is UInt32)
+            else if (pValue is UInt32)
             {
                 return ADODB.DataTypeEnum.adUnsignedInt;
             }
-            else if (pValue is Int64 || pValue is Int64)
+            else if (pValue is Int64)
             {
                 return ADODB.DataTypeEnum.adBigInt;
             }
-            else if (pValue is UInt64 || pValue is UInt64)
+            else if (pValue is UInt64)
             {
                 return ADODB.DataTypeEnum.adUnsignedBigInt;
             }
-            else if (pValue is Decimal || pValue is Decimal)
+            else if (pValue is Decimal)
             {
                 return ADODB.DataTypeEnum.adDecimal;
             }
@@ -578,7 +578,7 @@ namespace OBMEVAN.Data.DBUtility
             {
                 return ADODB.DataTypeEnum.adSingle;
             }
-            else if (pValue is Double || pValue is Double)
+            else if (pValue is Double)
             {
                 return ADODB.DataTypeEnum.adDouble;
             }
